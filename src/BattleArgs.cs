@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// What the battle hands a skill.
+public class BattleArgs {
+
+}

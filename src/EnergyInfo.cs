@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// Energy purchases made so far.
+public class EnergyInfo {
+
+	public int count;
+}

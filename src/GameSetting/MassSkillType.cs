@@ -1,0 +1,12 @@
+namespace GameSetting
+{
+	// Which targets a mass skill reaches.
+	public enum MassSkillType
+	{
+		None,
+		Single,
+		Row,
+		Column,
+		All
+	};
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// The service-select screen's component (the prefab "GUI/ServiceSelectUI").
+public class ServiceSelectUI : MonoBehaviour {
+
+}

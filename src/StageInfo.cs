@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// The player's progress through the normal stages.
+public class StageInfo {
+
+	public int currentNormalStageID;
+}

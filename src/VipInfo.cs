@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// The player's VIP level.
+public class VipInfo {
+
+	public int level;
+}
