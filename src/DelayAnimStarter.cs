@@ -8,8 +8,8 @@ public class DelayAnimStarter : MonoBehaviour {
 	private Animation childAnim;
 	
 	void Awake() {
-		// Reparenting below does not change childCount, because each wrapper is added at this same
-		// level.
+		// Reparenting below keeps childCount, but the moved child's later siblings shift down one
+		// place, so the index steps back after each move; the wrappers (no Animation) are skipped.
 		for(int i=0;i<transform.childCount;i++){
 			childAnim = transform.GetChild(i).gameObject.GetComponent<Animation>();
 			if(childAnim != null) {
@@ -21,6 +21,7 @@ public class DelayAnimStarter : MonoBehaviour {
 				// The animated child is moved under its new wrapper, so GetChild(0) on the wrapper
 				// finds it.
 				transform.GetChild(i).parent = cb.transform;
+				i--;
 				// DelayAnim 붙이기
 				childAnim.playAutomatically = false;
 				childAnim.Stop();
