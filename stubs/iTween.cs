@@ -14,7 +14,6 @@ public class iTween : MonoBehaviour
 	{
 		none,
 		loop,
-		pingPong,
 	}
 
 	bool m_IsLocal;
@@ -56,12 +55,6 @@ public class iTween : MonoBehaviour
 		if (done && m_LoopType != LoopType.none && m_Time > 0)
 		{
 			m_Elapsed %= m_Time;
-			if (m_LoopType == LoopType.pingPong)
-			{
-				float from = m_From;
-				m_From = m_To;
-				m_To = from;
-			}
 			done = false;
 		}
 		SetX(done ? m_To : m_From + (m_To - m_From) * (m_Elapsed / m_Time));
