@@ -78,9 +78,9 @@ public class EffectSystem : MonoBehaviour {
 
 		ParticleEffect effect = new ParticleEffect ();
 		effect.m_particleObject = GameObject.Instantiate (particle) as GameObject;
-		// Components are taken from the prefab, not the instance, and the timer is a fixed 2 s.
-		effect.m_particleSystem = particle.GetComponent<ParticleSystem> ();
-		effect.m_renderer = particle.GetComponent<ParticleSystemRenderer> ();
+		// Components are taken from the instance, and the timer is a fixed 2 s.
+		effect.m_particleSystem = effect.m_particleObject.GetComponent<ParticleSystem> ();
+		effect.m_renderer = effect.m_particleObject.GetComponent<ParticleSystemRenderer> ();
 		effect.m_timer = 2f;
 
 		if (bFixed) {

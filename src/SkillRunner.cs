@@ -8,6 +8,7 @@ public class SkillRunner : MonoBehaviour {
 	protected SkillDataBase m_Skill;
 	protected Actor m_Caster;
 	protected Actor m_Target;
+	protected bool m_bTargetGiven = false;
 	protected Quaternion m_Rotation = Quaternion.identity;
 	protected float m_Timer = 0;
 	protected bool[] m_ActionPlayed;
@@ -19,6 +20,7 @@ public class SkillRunner : MonoBehaviour {
 		m_Skill = skill;
 		m_Caster = caster;
 		m_Target = target;
+		m_bTargetGiven = target != null;
 		m_Rotation = bBottom ? Quaternion.Euler(0, 180, 0) : Quaternion.identity;
 		m_Timer = 0;
 		m_ActionPlayed = new bool[skill.m_ActionParticle.Length];
@@ -49,9 +51,16 @@ public class SkillRunner : MonoBehaviour {
 		return actionDone && hitDone;
 	}
 
+	/// <summary>
+	/// The target, or the caster when none was given; null once a given target is destroyed.
+	/// </summary>
 	protected Actor HitActor()
 	{
-		return m_Target != null ? m_Target : m_Caster;
+		if (m_bTargetGiven)
+		{
+			return m_Target;
+		}
+		return m_Caster;
 	}
 
 	protected bool PlayDue(ParticleData[] particles, bool[] played, Actor actor, float timer)
@@ -89,6 +98,7 @@ public class SkillRunner : MonoBehaviour {
 		{
 			return null;
 		}
-		return es.PlayParticleEffect(pd, pd.bias, m_Rotation, false);
+		Vector3 pos = pd.attach ? actor.transform.position + pd.bias : pd.bias;
+		return es.PlayParticleEffect(pd, pos, m_Rotation, false);
 	}
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 // After the action particles, flies the skill's projectiles from the caster to the target, plays
 // the projectile hit there, then the hit particles (timed from the arrival).
+// If the target is destroyed first, the projectiles go at once and nothing more is played.
 public class SkillRunner_LinearProjectile : SkillRunner {
 
 	private List<GameObject> m_Projectiles;
@@ -64,6 +65,10 @@ public class SkillRunner_LinearProjectile : SkillRunner {
 
 		if (m_Target == null)
 		{
+			if (m_bTargetGiven)
+			{
+				DestroyProjectiles();
+			}
 			return true;
 		}
 
@@ -94,14 +99,19 @@ public class SkillRunner_LinearProjectile : SkillRunner {
 
 		if (allArrived)
 		{
-			for (int i = 0; i < m_Projectiles.Count; i++)
-			{
-				if (m_Projectiles[i] != null)
-				{
-					Destroy(m_Projectiles[i]);
-				}
-			}
+			DestroyProjectiles();
 		}
 		return allArrived;
+	}
+
+	private void DestroyProjectiles()
+	{
+		for (int i = 0; i < m_Projectiles.Count; i++)
+		{
+			if (m_Projectiles[i] != null)
+			{
+				Destroy(m_Projectiles[i]);
+			}
+		}
 	}
 }

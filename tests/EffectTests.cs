@@ -160,6 +160,7 @@ public class EffectTests
 		Scene.Run(0.1f);
 		Assert.False(a || b);
 		a = Play(false);
+		Assert.True(a.particleEmitter.emit);
 		hero.SendMessage("OnLevelWasLoaded", 1);
 		Assert.False(a.particleEmitter.emit);
 		Scene.Run(0.1f);
@@ -304,6 +305,7 @@ public class EffectTests
 		var skill = Off("Skill").AddComponent<SkillDataBase>();
 		skill.m_ActionParticle = Pd("Act", 0.3f);
 		skill.m_HitParticle = Pd("Hit", 0.5f);
+		skill.m_HitParticle[0].attach = true;
 		skill.StartSkill(1, caster, target, null);
 		Scene.Run(0.2f);
 		Assert.Equal(-1, X("Act"));
@@ -337,6 +339,16 @@ public class EffectTests
 		Assert.Equal(-1, X("Boom"));
 		Scene.Run(0.1f);
 		Assert.Equal(10, X("Boom"));
+		Assert.Null(caster.GetComponent<SkillRunner>());
+
+		Scene.Run(3.5f);
+		shot.StartSkill(4, caster, target, null);
+		Scene.Run(0.2f);
+		Object.Destroy(target.gameObject);
+		Scene.Run(0.2f);
+		Assert.Equal(-1, X("Proj"));
+		Scene.Run(1f);
+		Assert.Equal((-1f, -1f), (X("PHit"), X("Boom")));
 		Assert.Null(caster.GetComponent<SkillRunner>());
 	}
 
