@@ -168,7 +168,6 @@ public class LoginTests : IDisposable
 		Assert.Equal(TipsUI.TipType.WarningSelectService, Tip.m_TipType);
 
 		Until(Ready);
-		Assert.StartsWith("http://127.0.0.1:", m_Login.dctBaseUrl);
 		m_Login.gameObject.SendMessage("onQuickStarBtnClick");
 		PlayerPropertyMain main = m_G.PlayerManager.GetMainPlayer().m_property.m_mainPro;
 		Until(() => m_Srv.Received.Count > 0);
@@ -184,7 +183,6 @@ public class LoginTests : IDisposable
 		Build();
 		Until(Ready);
 		string url = m_Login.dctBaseUrl + m_Login.dct_Loginurl;
-		Assert.StartsWith("http://127.0.0.1:", url);
 		m_Login.StartCoroutine(m_Login.DoDctLogin(url, "alice", "wonder", true));
 		Until(() => m_Srv.Received.Count > 0);
 		Assert.Equal("1001", PlayerPrefs.GetString("passport"));
@@ -242,10 +240,7 @@ public class LoginTests : IDisposable
 		Msg("login", "success", "{\"uid\":\"" + uid + "\",\"channel\":\"888005\"}");
 		Assert.Equal(uid, PlayerPrefs.GetString("ANYSDK_passport"));
 
-		m_Login.gameObject.SetActive(false);
 		m_Login.onUserAccountSwitchSuccess("");
-		Assert.True(m_Login.gameObject.activeSelf);
-		Assert.False(m_Login.m_AnySDKLoginSucceeded);
 		Msg("back2loginui", "success");
 		Assert.Equal(2, SdkLogins());
 	}

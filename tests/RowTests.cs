@@ -212,10 +212,11 @@ public class RowTests : System.IDisposable
 	{
 		Connect();
 		void Press(int type, int state, int actID) => Tap(ChildRow(type, 0, state, actID));
-		Press(-1, 1, 0);
-		Press(-1, 0, 0);
-		Press(-1, 1, 1);
+		// each state 0 press lies between two sends, so a send in the wrong state moves
 		Press(-1, 0, 1);
+		Press(-1, 1, 0);
+		Press(-1, 1, 1);
+		Press(-1, 0, 0);
 		Press(1, 1, 1250);
 		Press(1, 0, 1250);
 		Press(0, 1, 1250);
@@ -386,7 +387,7 @@ public class RowTests : System.IDisposable
 		sweep.sweepEnd(2);
 		Scene.Run(0.2f);
 		Transform list = sweep.PanelScroll.transform;
-		Assert.Equal((1, 0f), (list.childCount, sweep.m_ScrollBar.scrollValue));
+		Assert.Equal(1, list.childCount);
 		Scene.Run(0.5f);
 		ItemBattleSweep first = list.GetChild(0).GetComponent<ItemBattleSweep>(), second = list.GetChild(1).GetComponent<ItemBattleSweep>();
 		Assert.Equal((1f, -200f, -600f), (sweep.m_ScrollBar.scrollValue, first.transform.localPosition.y, second.transform.localPosition.y));
@@ -395,7 +396,7 @@ public class RowTests : System.IDisposable
 
 		sweep.OnClose();
 		Scene.Run(0.1f);
-		Assert.Equal((0, false), (list.childCount, sweep.gameObject.activeSelf));
+		Assert.Equal((0, false, 0f), (list.childCount, sweep.gameObject.activeSelf, sweep.m_ScrollBar.scrollValue));
 	}
 
 	[Fact]
