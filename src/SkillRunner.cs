@@ -56,11 +56,7 @@ public class SkillRunner : MonoBehaviour {
 	/// </summary>
 	protected Actor HitActor()
 	{
-		if (m_bTargetGiven)
-		{
-			return m_Target;
-		}
-		return m_Caster;
+		return m_bTargetGiven ? m_Target : m_Caster;
 	}
 
 	protected bool PlayDue(ParticleData[] particles, bool[] played, Actor actor, float timer)
