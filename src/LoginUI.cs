@@ -551,7 +551,7 @@ public class LoginUI : MonoBehaviour,anysdk.ILoginCallbackInterface
 					}
 					
 					PlayerPrefs.SetString("LastLoginID",reacentLoginName);
-					PlayerPrefs.SetString("LastLoginPW",reacentLoginPw);
+					PlayerPrefs.DeleteKey("LastLoginPW");
 					
 					Utility.DebugLog("save to playerprefs "+reacentLoginName);
 					
@@ -598,7 +598,7 @@ public class LoginUI : MonoBehaviour,anysdk.ILoginCallbackInterface
 		
 		Hashtable newhashtable = new Hashtable();
 		newhashtable.Add("ID",id);
-		newhashtable.Add("Password",passward);
+		newhashtable.Add("Password",string.Empty);
 		reacentLoginArray.Add(newhashtable);
 		
 		string newReacentLoginArrayJsonEncode = MiniJSON.JsonEncode(reacentLoginArray);
@@ -819,13 +819,7 @@ public class LoginUI : MonoBehaviour,anysdk.ILoginCallbackInterface
             {
                 Globals.Instance.GUIListener.OnMyTipsUIShow(TipsUI.TipType.LoginError);
                 showOffPanelLoading();
-                Utility.DebugLog("devtester dctlogin result = -1: ");
-                string userid = string.Empty;
-                if (name == "devtester")
-                {
-                    userid = name;
-                    StartCoroutine(DoLogin(string.Format("http://{0}/session/get", this.url), userid, add2ReacentLogin, name, password));
-                }
+                Utility.DebugLog("error  dctlogin result = -2: ");
             }
 
 		}

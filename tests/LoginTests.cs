@@ -187,8 +187,9 @@ public class LoginTests : IDisposable
 		Until(() => m_Srv.Received.Count > 0);
 		Assert.Equal("1001", PlayerPrefs.GetString("passport"));
 		Assert.Equal("alice", m_Login.getReacentLoginArray().Cast<Hashtable>().Single()["ID"]);
+		Assert.False(PlayerPrefs.HasKey("LastLoginPW"));
 
-		m_Login.StartCoroutine(m_Login.DoDctLogin(url, "alice", "nope", true));
+		m_Login.StartCoroutine(m_Login.DoDctLogin(url, "devtester", "nope", true));
 		Until(() => Tip.gameObject.activeSelf);
 		Assert.Equal(TipsUI.TipType.LoginError, Tip.m_TipType);
 
@@ -218,7 +219,7 @@ public class LoginTests : IDisposable
 		PlayerPrefs.SetString("ReacentLoginArray", saved);
 		Scene.Run(0.1f);
 		Hashtable only = m_Login.getReacentLoginArray().Cast<Hashtable>().Single();
-		Assert.Equal("alice wonder", only["ID"] + " " + only["Password"]);
+		Assert.Equal("alice ", only["ID"] + " " + only["Password"]);
 	}
 
 	[Fact]

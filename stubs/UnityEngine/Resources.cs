@@ -52,6 +52,7 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { s_Values[key] = value; }
 
 		public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
+		public static void DeleteKey(string key) { s_Values.Remove(key); }
 		public static void DeleteAll() { s_Values.Clear(); }
 	}
 }
