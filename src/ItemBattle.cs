@@ -20,6 +20,7 @@ public class ItemBattle : MonoBehaviour {
 	public GameObject rushBtn;
 	
 	private bool m_bLessEnergy = false;
+	private int m_NeedEnergy = 0;
 	private bool m_bDisable = false;
 	private bool m_bBigStage = false;
 	private int m_LeftTimes = 0;
@@ -60,8 +61,8 @@ public class ItemBattle : MonoBehaviour {
 		s0[0] = sd.needEnergy.ToString();
 
 		string str = string.Empty;
-		// m_bLessEnergy is checked only here and is never reset, so reusing the row after the
-		// player gains energy still takes the buy path.
+		// The cost shows red here; each tap checks the energy again against m_NeedEnergy.
+		m_NeedEnergy = sd.needEnergy;
 		if (pm.m_energy < sd.needEnergy)
 		{
 			str = "[ff0000]";
@@ -169,6 +170,7 @@ public class ItemBattle : MonoBehaviour {
 
 		// Low energy offers a purchase and stops auto battle, and nothing else happens on this
 		// tap.
+		m_bLessEnergy = pm.m_energy < m_NeedEnergy;
 		if (m_bLessEnergy)
 		{
 			if (pm.m_EnergyInfo.count < 20)
@@ -268,6 +270,7 @@ public class ItemBattle : MonoBehaviour {
 		}
 
 		// 能量不足
+		m_bLessEnergy = pm.m_energy < m_NeedEnergy;
 		if (m_bLessEnergy)
 		{
 			if (pm.m_EnergyInfo.count < 20)

@@ -334,10 +334,14 @@ public class RowTests : System.IDisposable
 		Assert.False(Fight(BattleRow(102, true, 0)));
 		Assert.Equal(Tip.CardSlotFull, TipShown);
 		pm.m_energy = 4;
-		Assert.False(Fight(BattleRow(102, true, 0)));
+		battle = BattleRow(102, true, 0);
+		Assert.False(Fight(battle));
 		Assert.Equal(Tip.BuyEnergyCost, TipShown);
 		Assert.False(ui.battleUI.gameObject.activeSelf);
-		Assert.Equal(new[] { 102, 102 }, g.DataAnalysisManager.m_BattleIDs);
+		pm.m_energy = 5;
+		pm.m_CardCount = 0;
+		Assert.True(Fight(battle));
+		Assert.Equal(new[] { 102, 102, 102 }, g.DataAnalysisManager.m_BattleIDs);
 	}
 
 	[Fact]
@@ -346,19 +350,22 @@ public class RowTests : System.IDisposable
 		Connect();
 		pm.m_energy = 4;
 		pm.m_CardCount = 50;
+		ItemBattle row = null;
 		Tip? Sweep(int stageID, bool finished, int times)
 		{
 			ui.tipsUI.gameObject.SetActive(false);
-			Tap(BattleRow(stageID, finished, times), "sweepClick");
+			Tap(row = BattleRow(stageID, finished, times), "sweepClick");
 			return TipShown;
 		}
 		Assert.Equal(Tip.TipsBattleSweep, Sweep(102, false, 0));
 		pm.m_VipInfo.level = 1;
 		Assert.Null(Sweep(102, false, 0));
 		Assert.Equal(Tip.BuyEnergyFree, Sweep(102, true, 0));
+		ItemBattle low = row;
 		pm.m_energy = 10;
 		Assert.Null(Sweep(201, true, 0));
-		Assert.Equal(Tip.CardSlotFull, Sweep(102, true, 0));
+		Tap(low, "sweepClick");
+		Assert.Equal(Tip.CardSlotFull, TipShown);
 		Assert.False(sweep.gameObject.activeSelf);
 		pm.m_CardCount = 0;
 		Sweep(102, true, 0);
