@@ -52,7 +52,9 @@ public class EffectSystem : MonoBehaviour {
 	public void ClearParticles(){
 		ParticleSystem[] particles = GetComponentsInChildren<ParticleSystem>();
 		for(int i=0;i<particles.Length;i++){
-			particles[i].particleEmitter.emit = false;
+			if (particles[i].particleEmitter) {
+				particles[i].particleEmitter.emit = false;
+			}
 		}
 	}
 	public void ClearAllParticle()
@@ -61,11 +63,16 @@ public class EffectSystem : MonoBehaviour {
 		foreach (ParticleEffect particle in m_particles) {
 			particle.m_timer = 0;
 			if (particle.m_particleSystem) {
-				particle.m_particleSystem.particleEmitter.ClearParticles ();
-				particle.m_particleSystem.particleEmitter.emit = false;
+				// A system with no legacy emitter has nothing to clear; its object goes next frame.
+				if (particle.m_particleSystem.particleEmitter) {
+					particle.m_particleSystem.particleEmitter.ClearParticles ();
+					particle.m_particleSystem.particleEmitter.emit = false;
+				}
 				ParticleSystem[] particles = particle.m_particleObject.GetComponentsInChildren<ParticleSystem> ();
 				foreach (ParticleSystem p in particles) {
-					p.particleEmitter.emit = false;
+					if (p.particleEmitter) {
+						p.particleEmitter.emit = false;
+					}
 				}
 			}
 		}

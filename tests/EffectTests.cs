@@ -161,10 +161,13 @@ public class EffectTests
 		Assert.False(a || b);
 		a = Play(false);
 		Assert.True(a.particleEmitter.emit);
+		// a system with no legacy emitter, under the hero's Sprite
+		b = es.PlayParticleEffect_Test(Off("Smoke").AddComponent<ParticleSystem>().gameObject, pos, rot, true).m_particleObject.transform;
+		es.ClearParticles();
 		hero.SendMessage("OnLevelWasLoaded", 1);
 		Assert.False(a.particleEmitter.emit);
 		Scene.Run(0.1f);
-		Assert.False(a);
+		Assert.False(a || b);
 		Object.Destroy(Play(false).gameObject);
 		Scene.Run(0.2f);
 		var kept = typeof(EffectSystem).GetField("m_particles", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(es);
