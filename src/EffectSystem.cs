@@ -154,7 +154,7 @@ public class EffectSystem : MonoBehaviour {
 			//if TimerMode ticks away, we can destroy
 			if (effect.m_particleObject == null) {
 				destroyList.Add(effect);
-			} else if (effect.m_particleSystem) {
+			} else {
 				effect.m_timer -= Time.deltaTime;
 				if(effect.m_timer < 0) {
 					Destroy (effect.m_particleObject);
