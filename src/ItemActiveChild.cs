@@ -15,6 +15,7 @@ public class ItemActiveChild : MonoBehaviour {
 	public UISprite m_NormalBackground;
 	public UISprite m_GrayBackground;
 	public UISprite stateSprite;
+	private GameObject m_CardIcon;
 	public UIAtlas m_Atlas;
 	public UIAtlas m_Atlas1;
 	public UIAtlas m_CommonAtlas;
@@ -145,7 +146,13 @@ public class ItemActiveChild : MonoBehaviour {
 			DisableBackground(false);
 		}
 
+		// The previous icon goes too, so that only the new card shows and takes taps.
+		if (m_CardIcon != null)
+		{
+			GameObject.Destroy(m_CardIcon);
+		}
 		GameObject goCard = Globals.Instance.IconManager.GetHeadIcon(icon, -1);
+		m_CardIcon = goCard;
 		if (goCard != null)
 		{
 			goCard.transform.parent = IconSlot.transform;

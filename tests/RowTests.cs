@@ -188,6 +188,7 @@ public class RowTests : System.IDisposable
 			return Badge();
 		}
 		Assert.Equal("m_Atlas3", State(-1, 5));
+		Assert.Equal(0, row.IconSlot.transform.childCount);
 		Lit(false, row);
 		Assert.Equal("m_Atlas2", State(0, 1250));
 		Lit(true, row);
