@@ -16,7 +16,13 @@ public class LoginTests : IDisposable
 	LoginUI m_Login;
 	GameObject m_Reconnect;
 	Servers m_Srv;
-	int m_Port = FreePort(), m_GamePort = FreePort();
+	int m_Port = FreePort(), m_GamePort;
+
+	// Two free ports, told apart: a port let go may be handed out again.
+	public LoginTests()
+	{
+		do m_GamePort = FreePort(); while (m_GamePort == m_Port);
+	}
 
 	static int FreePort()
 	{
